@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class EnemyPalmTree : MonoBehaviour {
+
+	public Sprite[] TreeSprite;
+	GameObject myObj;
+	int range;
+
+
+
+
+
+	void OnEnable () {
+		myObj = this.gameObject;
+		// Picks a sprite anew on every enable, so a pooled tree can change look when reused;
+		// TreeSprite must be non-empty.
+		range = Random.Range (0,TreeSprite.Length);
+		myObj.GetComponent<SpriteRenderer>().sprite = TreeSprite[range];
+	}
+
+	// Update is called once per frame
+	void Update () {
+		// Scroll speed follows Constants.game_speed, at 0.015 units per frame per unit of speed.
+		transform.localPosition-=new Vector3(0.015f*Constants.game_speed,0,0);
+
+		if (this.transform.position.x < -10 || this.transform.position.y < -5) {
+			string enemyName = this.gameObject.name.Replace ("(Clone)", string.Empty);
+			PoolManager.Instance.Recycle ( enemyName , this.gameObject );
+		}
+
+	}
+	
+}
