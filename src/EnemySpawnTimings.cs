@@ -17,6 +17,7 @@ public class EnemySpawnTimings : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		spawnPoint = new Vector3 (14.77f, 0.0f, 0.0f);
+		isEnemyDestroyed = true;
 		StartCoroutine (SpawnTimings ());
 	}
 	

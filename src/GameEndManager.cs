@@ -192,6 +192,7 @@ public class GameEndManager: MonoBehaviour
 	}
 	public void FaceBookShare()
 	{
+		Facebook.Unity.Example.FacebookSharing.instance.FBShare ();
 	}
 
 }
