@@ -177,6 +177,7 @@ public static class Program
 	{
 		GameObject child = new GameObject(name);
 		child.transform.parent = parent?.transform;
+		child.transform.localPosition = default;
 		return child;
 	}
 

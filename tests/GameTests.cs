@@ -141,7 +141,6 @@ public class GameTests
 		Assert.True(Find("FireEnemy").transform.position.x < 9f);
 		Run("1.6");
 		Assert.False(Find("FireEnemy").activeSelf);
-		Assert.Equal(new Vector3(0f, 0.39f, 0f), Find("SunBullet").transform.localPosition);
 		Run("10.9");
 		Assert.Equal(0f, Find("Villan").transform.position.y);
 		Run("0.5");
@@ -149,7 +148,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void OnSomeActivationsTheFireBulletFallsAndStopsAtOne()
+	public void OnSomeActivationsTheFireBulletFallsStopsAtOneAndIsResetInThePool()
 	{
 		for (int i = 0; i < 40 && (i == 0 || Find("SunBullet").transform.position.y > 3f); i++)
 		{
@@ -160,6 +159,10 @@ public class GameTests
 		Assert.InRange(Find("SunBullet").transform.position.y, 0.9f, 1f);
 		Run("0.5");
 		Assert.InRange(Find("SunBullet").transform.position.y, 0.9f, 1f);
+		Run("0.6");
+		Assert.False(Find("FireEnemy").activeSelf);
+		Assert.Equal(new Vector3(0f, 0.39f, 0f), Find("SunBullet").transform.localPosition);
+		Assert.False(Find("SunBullet").GetComponent<Rigidbody2D>().isKinematic);
 	}
 
 	[Fact]
