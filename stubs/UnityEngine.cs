@@ -313,7 +313,7 @@ namespace UnityEngine
 		public static KeyCode? key;
 		internal static double time;
 		internal static List<Timer> invokes = new List<Timer>(), coroutines = new List<Timer>();
-		internal static List<GameObject> destroyed = new List<GameObject>();
+		internal static HashSet<GameObject> destroyed = new HashSet<GameObject>();
 		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
 		internal class Timer

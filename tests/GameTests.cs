@@ -38,7 +38,7 @@ public class GameTests
 
 	static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
 
-	static void Die() => Run("Hurdles", "Hurdles", "Hurdles", "Hurdles", "Hurdles");
+	static string Die() => Run("Hurdles", "Hurdles", "Hurdles", "Hurdles", "Hurdles");
 
 	[Fact]
 	public void FirstRocketAtThreeSecondsAndNoSecondWhileItIsOnScreen()
@@ -197,7 +197,7 @@ public class GameTests
 		Play();
 		Run("Coin", "6");
 		Assert.DoesNotContain("Selection", Run("Escape"));
-		string death = Run("Hurdles", "Hurdles", "Hurdles", "Hurdles", "Hurdles");
+		string death = Die();
 		Assert.Equal("100 %", Text("DamagePercent"));
 		Assert.Equal(5, PlayerPrefs.GetInt("HighScore"));
 		Assert.Equal(1, PlayerPrefs.GetInt("TotalCoins"));
