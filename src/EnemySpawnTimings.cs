@@ -51,11 +51,12 @@ public class EnemySpawnTimings : MonoBehaviour {
 
 
 
-		InvokeRepeating ("SpawnBoss", 5f, 60f);
+		InvokeRepeating ("SpawnBoss", 5f, 5f);
 		Debug.Log ("Spawning Boss");
-		// Cancelled after 5 seconds, equal to the first delay, so at most one boss attempt is made
-		// per cycle.
-		yield return new WaitForSeconds (5f);
+		// Tried every 5 seconds until a boss is out, so an enemy still on screen only delays it; the
+		// boss leaving then starts the next cycle.
+		while (!isBossInstantiated)
+			yield return new WaitForSeconds (5f);
 		CancelInvoke ();
 	}
 	void SpawnRockets(){

@@ -155,8 +155,8 @@ public class PlayerManagerCamel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Restores the one-shot death effect and game-over ad, stops the player and moves it back to
-	/// the origin.
+	/// Restores the one-shot death effect and game-over ad, hides the time-up UI, stops the player
+	/// and moves it back to the origin.
 	/// </summary>
 	public void ResetDamagePercent()
 	{
@@ -164,6 +164,7 @@ public class PlayerManagerCamel : MonoBehaviour
 		this.PlayDeathAnimOnDeath = true;
 		Constants.game_speed = 0f;
 		this.ShowAddOnGameOver = true;
+		this.DisableTimeUpUI();
 		base.transform.localPosition = new Vector3(0f, 0f, 0f);
 	}
 
@@ -377,6 +378,8 @@ public class PlayerManagerCamel : MonoBehaviour
 			base.gameObject.transform.GetChild(0).gameObject.SetActive(true);
 			this.isPowerUpEnabled = true;
 			UnityEngine.Object.Destroy(other.gameObject);
+			base.CancelInvoke("PowerUpTimeUp");
+			base.StopAllCoroutines();
 			// The shield lasts 10 s, then blinks for 5 × (0.2 + 0.2) = 2 s. The power-up therefore
 			// covers about 12 s in total.
 			base.Invoke("PowerUpTimeUp", 10f);
@@ -456,7 +459,6 @@ public class PlayerManagerCamel : MonoBehaviour
 			this.ShowAddOnGameOver = false;
 			base.Invoke("ActivateGameEndPannel", 1.5f);
 		}
-		this.DisableTimeUpUI();
 	}
 
 	private void PlayDeathAnimEffect()

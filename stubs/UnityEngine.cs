@@ -152,13 +152,17 @@ namespace UnityEngine
 
 		public void CancelInvoke() => Engine.invokes.RemoveAll(t => t.owner == this);
 
+		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(t => t.owner == this && t.method == methodName);
+
 		// Runs to the first yield at once, as Unity does.
 		public void StartCoroutine(IEnumerator routine) => Engine.Step(new Engine.Timer { owner = this, routine = routine });
 
 		public void StopCoroutine(IEnumerator routine) => Engine.coroutines.RemoveAll(t => t.routine == routine);
 
-		public void StopCoroutine(string methodName) =>
-			Engine.coroutines.RemoveAll(t => t.owner == this && t.routine.GetType().Name.StartsWith("<" + methodName + ">"));
+		// As in Unity, a name stops only what was started by that name; nothing here is.
+		public void StopCoroutine(string methodName) { }
+
+		public void StopAllCoroutines() => Engine.coroutines.RemoveAll(t => t.owner == this);
 	}
 
 	public class WaitForSeconds

@@ -122,7 +122,11 @@ public class GameTests
 		Assert.Equal(0, Count(robots, "RocketSpawned"));
 		Assert.Equal(17, Count(robots, "RobotsSpawned"));
 		Assert.Equal(0, Count(robots, "BossSpawned"));
-		Assert.Equal(1, Count(Run("0.3"), "BossSpawned"));
+		// A robot still on screen at the boss's first try only delays the boss.
+		EnemySpawnTimings.isEnemyDestroyed = false;
+		Assert.Equal(0, Count(Run("0.3"), "BossSpawned"));
+		EnemySpawnTimings.isEnemyDestroyed = true;
+		Assert.Equal(1, Count(Run("5"), "BossSpawned"));
 		string again = Run("6");
 		Assert.Contains("Spawning Rockets", again);
 		Assert.Equal(1, Count(again, "RocketSpawned"));
@@ -275,6 +279,11 @@ public class GameTests
 		Assert.False(Find("GameEndPannel").activeSelf);
 		Run("Hurdles");
 		Assert.Equal("25 %", Text("DamagePercent"));
+		PlayerManagerCamel.instance.checkPointTimer = 0.5f;
+		Run("1");
+		Assert.True(Find("TimeUpUI").activeSelf);
+		Run("WatchToResume");
+		Assert.False(Find("TimeUpUI").activeSelf);
 	}
 
 	[Fact]
