@@ -173,7 +173,7 @@ public class PlayerManagerCamel : MonoBehaviour
 		if (!this.StartGame)
 		{
 			this.StartGameCountDown -= Time.deltaTime;
-			if ((double)this.StartGameCountDown >= 1.0)
+			if (this.StartGameCountDown >= 1f)
 			{
 				// The "0" format rounds, so 2.6 shows "3". The label stops updating below 1 until
 				// "GO" replaces it.
@@ -182,7 +182,7 @@ public class PlayerManagerCamel : MonoBehaviour
 			// This stays true on every frame until StartGamePlay runs 0.5 s later, so several
 			// Invokes are queued. StartGamePlay only sets state, so repeated calls have the same
 			// effect as one.
-			if ((double)this.StartGameCountDown <= 0.0)
+			if (this.StartGameCountDown <= 0f)
 			{
 				this.StartGameCountDownLabel.text = "GO";
 				base.Invoke("StartGamePlay", 0.5f);
@@ -219,8 +219,8 @@ public class PlayerManagerCamel : MonoBehaviour
 			this.remainingDistance -= Time.deltaTime * 2f;
 			this.YourScore.text = ((int)this.playerScore).ToString() + "KM";
 			this.Score.text = ((int)this.playerScore).ToString() + "KM";
-			this.Distance.text = string.Empty + ((int)this.remainingDistance).ToString() + " KM";
-			this.DistanceCoveredSpeedMeterLabel.text = string.Empty + ((int)this.distance).ToString();
+			this.Distance.text = ((int)this.remainingDistance).ToString() + " KM";
+			this.DistanceCoveredSpeedMeterLabel.text = ((int)this.distance).ToString();
 			this.DistanceToInteger = (int)this.distance;
 			this.Coins.text = this.coinsCounter.ToString();
 			// The timer drains at twice real time, like distance. The starting 30 lasts about 15
@@ -235,7 +235,7 @@ public class PlayerManagerCamel : MonoBehaviour
 			{
 				this.timeLeftUI.GetComponent<Animator>().SetTrigger("StopScale");
 			}
-			if ((double)this.remainingDistance <= 0.0)
+			if (this.remainingDistance <= 0f)
 			{
 				this.lapNo++;
 				this.TimeAddedUI.SetActive(true);
@@ -248,7 +248,7 @@ public class PlayerManagerCamel : MonoBehaviour
 				this.remainingDistance = this.distanceTarget;
 				// Adds 20 timer units per lap, which is about 10 real seconds because the timer
 				// drains at double rate.
-				this.checkPointTimer = this.checkPointTimer + 20f;
+				this.checkPointTimer += 20f;
 				this.timeLeftUI.GetComponent<Animator>().SetTrigger("ScaleUI");
 			}
 		}
@@ -277,15 +277,15 @@ public class PlayerManagerCamel : MonoBehaviour
 		}
 		// The bands leave gaps, for example 3.0 to 3.5 and the exact boundaries. Inside a gap the
 		// previous sprite stays shown.
-		if ((double)this.speed > 0.0 && (double)this.speed < 0.5)
+		if (this.speed > 0f && this.speed < 0.5f)
 		{
 			this.SpeedometerSprite.spriteName = "speedometer 1";
 		}
-		if ((double)this.speed > 0.5 && (double)this.speed < 1.0)
+		if (this.speed > 0.5f && this.speed < 1f)
 		{
 			this.SpeedometerSprite.spriteName = "speedometer_2";
 		}
-		if ((double)this.speed > 1.0 && (double)this.speed < 3.0)
+		if (this.speed > 1f && this.speed < 3f)
 		{
 			this.SpeedometerSprite.spriteName = "speedometer_3";
 		}
@@ -393,7 +393,7 @@ public class PlayerManagerCamel : MonoBehaviour
 		if (other.gameObject.tag == "TimeBonus")
 		{
 			base.GetComponent<AudioSource>().PlayOneShot(this.PowerUpSound);
-			this.checkPointTimer = this.checkPointTimer + 5f;
+			this.checkPointTimer += 5f;
 			this.timeLeftUI.GetComponent<Animator>().SetTrigger("ScaleUI");
 			UnityEngine.Object.Destroy(other.gameObject);
 		}
@@ -431,7 +431,7 @@ public class PlayerManagerCamel : MonoBehaviour
 		base.gameObject.GetComponent<Rigidbody2D>().isKinematic = true;
 		base.gameObject.GetComponent<Collider2D>().enabled = false;
 		// The stored high score is overwritten only when this run beats it.
-		if ((double)this.playerScore > (double)this.highScore)
+		if (this.playerScore > this.highScore)
 		{
 			this.HighScore.text = ((int)this.playerScore).ToString();
 			PlayerPrefs.SetInt("HighScore", (int)this.playerScore);
@@ -466,7 +466,7 @@ public class PlayerManagerCamel : MonoBehaviour
 		if (this.PlayDeathAnimOnDeath)
 		{
 			// Spawned 1 unit above the player and parented to it so that it follows the player.
-			this.DummyObj = (UnityEngine.Object.Instantiate(this.DeathEffect, new Vector3(base.transform.position.x, base.transform.position.y + 1f, 0f), Quaternion.identity) as GameObject);
+			this.DummyObj = UnityEngine.Object.Instantiate(this.DeathEffect, new Vector3(base.transform.position.x, base.transform.position.y + 1f, 0f), Quaternion.identity) as GameObject;
 			this.DummyObj.transform.parent = base.transform;
 			this.PlayDeathAnimOnDeath = false;
 		}
