@@ -3,19 +3,17 @@ using UnityEngine;
 public class EnemyPalmTree : MonoBehaviour {
 
 	public Sprite[] TreeSprite;
-	GameObject myObj;
-	int range;
+	int spriteIndex;
 
 
 
 
 
 	void OnEnable () {
-		myObj = this.gameObject;
 		// Picks a sprite anew on every enable, so a pooled tree can change look when reused;
 		// TreeSprite must be non-empty.
-		range = Random.Range (0,TreeSprite.Length);
-		myObj.GetComponent<SpriteRenderer>().sprite = TreeSprite[range];
+		spriteIndex = Random.Range (0,TreeSprite.Length);
+		GetComponent<SpriteRenderer>().sprite = TreeSprite[spriteIndex];
 	}
 
 	// Update is called once per frame

@@ -12,7 +12,7 @@ public class EnemySpawnTimings : MonoBehaviour {
 	/// enemy leaves.
 	/// </summary>
 	public static bool isEnemyDestroyed = true;
-	private int EnemyRange;
+	private int EnemyIndex;
 	private bool isBossInstantiated;
 	// Use this for initialization
 	void Start () {
@@ -65,16 +65,16 @@ public class EnemySpawnTimings : MonoBehaviour {
 			isEnemyDestroyed = false;
 			// Random.Range with ints excludes the max, so index 0 to 4; Rockets needs at least 5
 			// entries.
-			EnemyRange = Random.Range (0, 5);
-			Instantiate (Rockets[EnemyRange], spawnPoint, Quaternion.identity);
+			EnemyIndex = Random.Range (0, 5);
+			Instantiate (Rockets[EnemyIndex], spawnPoint, Quaternion.identity);
 		}
 	}
 	void SpawnRobots(){
 		if(isEnemyDestroyed){
 			Debug.Log ("RobotsSpawned");
 			isEnemyDestroyed = false;
-			EnemyRange = Random.Range (0, 5);
-			Instantiate (Robots[EnemyRange], spawnPoint, Quaternion.identity);
+			EnemyIndex = Random.Range (0, 5);
+			Instantiate (Robots[EnemyIndex], spawnPoint, Quaternion.identity);
 		}
 	}
 	void SpawnBoss(){
@@ -83,8 +83,8 @@ public class EnemySpawnTimings : MonoBehaviour {
 			isEnemyDestroyed = false;
 			Debug.Log ("BossSpawned");
 			// Index 0 or 1, so Boss needs at least 2 entries.
-			EnemyRange = Random.Range (0, 2);
-			Instantiate (Boss[EnemyRange], spawnPoint, Quaternion.identity);
+			EnemyIndex = Random.Range (0, 2);
+			Instantiate (Boss[EnemyIndex], spawnPoint, Quaternion.identity);
 		}
 
 	}

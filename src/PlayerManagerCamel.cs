@@ -65,7 +65,7 @@ public class PlayerManagerCamel : MonoBehaviour
 
 	public GameObject HeartEffect;
 
-	private GameObject DummyObj;
+	private GameObject SpawnedEffect;
 
 	private bool PlayDeathAnimOnDeath = true;
 
@@ -342,8 +342,8 @@ public class PlayerManagerCamel : MonoBehaviour
 		if (other.gameObject.tag == "Hurdles" && !this.isPowerUpEnabled)
 		{
 			base.GetComponent<AudioSource>().PlayOneShot(this.DamageSound);
-			this.DummyObj = UnityEngine.Object.Instantiate(this.HurtEffect, new Vector3(base.transform.position.x, base.transform.position.y + 1f, 0f), Quaternion.identity) as GameObject;
-			this.DummyObj.transform.parent = base.transform;
+			this.SpawnedEffect = UnityEngine.Object.Instantiate(this.HurtEffect, new Vector3(base.transform.position.x, base.transform.position.y + 1f, 0f), Quaternion.identity) as GameObject;
+			this.SpawnedEffect.transform.parent = base.transform;
 			Handheld.Vibrate();
 			// Damage is capped at 4, which is the value Update treats as 100 % and game over.
 			if (this.damagedPercent < 4)
@@ -357,8 +357,8 @@ public class PlayerManagerCamel : MonoBehaviour
 		if (other.gameObject.tag == "Heart")
 		{
 			base.GetComponent<AudioSource>().PlayOneShot(this.PowerUpSound);
-			this.DummyObj = UnityEngine.Object.Instantiate(this.HeartEffect, new Vector3(base.transform.position.x, base.transform.position.y + 1f, 0f), Quaternion.identity) as GameObject;
-			this.DummyObj.transform.parent = base.transform;
+			this.SpawnedEffect = UnityEngine.Object.Instantiate(this.HeartEffect, new Vector3(base.transform.position.x, base.transform.position.y + 1f, 0f), Quaternion.identity) as GameObject;
+			this.SpawnedEffect.transform.parent = base.transform;
 			// A heart heals one step but never takes damage below zero.
 			if (this.damagedPercent != 0)
 			{
@@ -466,8 +466,8 @@ public class PlayerManagerCamel : MonoBehaviour
 		if (this.PlayDeathAnimOnDeath)
 		{
 			// Spawned 1 unit above the player and parented to it so that it follows the player.
-			this.DummyObj = UnityEngine.Object.Instantiate(this.DeathEffect, new Vector3(base.transform.position.x, base.transform.position.y + 1f, 0f), Quaternion.identity) as GameObject;
-			this.DummyObj.transform.parent = base.transform;
+			this.SpawnedEffect = UnityEngine.Object.Instantiate(this.DeathEffect, new Vector3(base.transform.position.x, base.transform.position.y + 1f, 0f), Quaternion.identity) as GameObject;
+			this.SpawnedEffect.transform.parent = base.transform;
 			this.PlayDeathAnimOnDeath = false;
 		}
 	}
