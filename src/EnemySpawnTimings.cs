@@ -51,13 +51,13 @@ public class EnemySpawnTimings : MonoBehaviour {
 
 
 
-		InvokeRepeating ("SpawnBoss", 5f, 5f);
 		Debug.Log ("Spawning Boss");
 		// Tried every 5 seconds until a boss is out, so an enemy still on screen only delays it; the
 		// boss leaving then starts the next cycle.
-		while (!isBossInstantiated)
+		do {
 			yield return new WaitForSeconds (5f);
-		CancelInvoke ();
+			SpawnBoss ();
+		} while (!isBossInstantiated);
 	}
 	void SpawnRockets(){
 		if(isEnemyDestroyed){
